@@ -112,6 +112,7 @@ public static class Play
 		menu.PlanePos = new Vector3(0, 3);
 		menu.CreditsCanvas = Make("CreditsCanvas", 0, 0);
 		menu.CreditsCanvas.SetActive(false);
+		Make("btnClose", 0, 0, parent: menu.CreditsCanvas).AddComponent<Button>().onClick.AddListener(menu.CloseCredits);
 		Make("btnShare", -1.16f, -7, collider: true);
 		Make("btnPrivacyPolicy", -2.15f, -7, collider: true);
 		Make("btnCredits", 2.06f, -7, collider: true);

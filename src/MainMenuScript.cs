@@ -34,6 +34,7 @@ public class MainMenuScript : MonoBehaviour
         Masync.allowSceneActivation = false;
 
         FindObjectOfType<AudioManager>().AirStrikeShort.Play();
+        FB.Init();
     }
 
     // Update is called once per frame
@@ -78,6 +79,7 @@ public class MainMenuScript : MonoBehaviour
                 }
                 if (hit.collider.name == "btnShare" && Time.timeScale == 1)
                 {
+                    FB.ShareLink(new Uri("https://play.google.com/store/apps/details?id=" + Application.identifier));
                 }
                 if (hit.collider.name == "btnCredits" && Time.timeScale == 1 && CreditsCanvas.activeSelf == false)
                 {
@@ -111,5 +113,19 @@ public class MainMenuScript : MonoBehaviour
             FindObjectOfType<AudioManager>().BallFall.Play();
             FindObjectOfType<AudioManager>().ButtonTap.Play();
         }
+    }
+
+    private void OnTriggerEnter2D(Collider2D col)
+    {
+        if (col.gameObject.tag == "Goal")
+        {
+            Masync.allowSceneActivation = true;
+        }
+    }
+
+    public void CloseCredits()
+    {
+        CreditsCanvas.SetActive(false);
+        Time.timeScale = 1f;
     }
 }

@@ -252,7 +252,11 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) => down && button == 0;
 	}
 	public static class Debug { public static void Log(object message) => Console.WriteLine(message); }
-	public static class Application { public static void OpenURL(string url) => Console.WriteLine("link opened: " + url); }
+	public static class Application
+	{
+		public static string identifier = "com.example.game";
+		public static void OpenURL(string url) => Console.WriteLine("link opened: " + url);
+	}
 
 	public static class PlayerPrefs
 	{

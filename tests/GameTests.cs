@@ -43,12 +43,26 @@ public class GameTests
 	}
 
 	[Fact]
-	public void CreditsPauseTheMenu()
+	public void MenuGoalOpensTheLevelMenu()
 	{
-		var output = Run("MainMenu", "click btnCredits", "click Ball", "show CreditsCanvas");
+		Assert.EndsWith("sound ButtonTap\nscene opened: LevelMenu", Run("MainMenu", "click Ball", "enter Goal").Trim());
+	}
+
+	[Fact]
+	public void CreditsPauseTheMenuUntilClosed()
+	{
+		var output = Run("MainMenu", "click btnCredits", "click Ball", "show CreditsCanvas", "press btnClose", "show CreditsCanvas", "click Ball");
 		Assert.Contains("CreditsCanvas: active", output);
-		Assert.Equal(0, Time.timeScale);
-		Assert.DoesNotContain("sound BallFall", output);
+		Assert.Single(output.Split('\n'), "sound BallFall");
+		Assert.EndsWith("CreditsCanvas: inactive, position (0, 0, 0), rotation (0, 0, 0), scale (1, 1, 1)\nsound BallFall\nsound ButtonTap", output.Trim());
+		Assert.Equal(1, Time.timeScale);
+	}
+
+	[Fact]
+	public void ShareSharesTheStoreLinkUnlessCreditsAreOpen()
+	{
+		var output = Run("MainMenu", "click btnShare", "click btnCredits", "click btnShare");
+		Assert.Single(output.Split('\n'), "shared on Facebook: https://play.google.com/store/apps/details?id=com.example.game");
 	}
 
 	[Fact]
