@@ -139,6 +139,9 @@ public static class Play
 		var manager = Make("GameManager", 0, 0).AddComponent<GameManager>();
 		manager.LovePlayingCanvas = Make("LovePlayingCanvas", 0, 0, parent: manager.gameObject);
 		manager.LovePlayingCanvas.SetActive(false);
+		Make("btnClose", 0, 0, parent: manager.LovePlayingCanvas).AddComponent<Button>().onClick.AddListener(manager.Close);
+		Make("btnRateUs", 0, 0, parent: manager.LovePlayingCanvas).AddComponent<Button>().onClick.AddListener(manager.RateUs);
+		Make("btnMoreGames", 0, 0, parent: manager.LovePlayingCanvas).AddComponent<Button>().onClick.AddListener(manager.MoreGames);
 		player.GameManager = Engine.Prefab(manager.gameObject);
 		Make("Goal", 0, -4, "Goal", collider: true);
 		Make("Springboard", 1.5f, -3.5f, "GoalChild", collider: true);
@@ -147,7 +150,7 @@ public static class Play
 		Make("Hat", -2, 2, "Hat", Make("Green hat 1", -2, 2), true);
 		Make("Red hat 1", 2, -2);
 		var power = Make("btnPower", 2.5f, 4.5f);
-		power.AddComponent<Button>();
+		power.AddComponent<Button>().onClick.AddListener(player.UsePowerUp);
 		power.AddComponent<TrignometricScale>();
 		Make("PowerText", 2.5f, 4.5f, parent: power).AddComponent<Text>().text = "POWER";
 		Make("PowerUpsText", 1.8f, 4.5f).AddComponent<Text>();

@@ -219,6 +219,14 @@ public class PlayerScript : MonoBehaviour {
 		
 	}
 
+	public void UsePowerUp ()
+	{
+		PlayerPrefs.SetInt ("PowerUps", PlayerPrefs.GetInt ("PowerUps")-1);
+		PowerUp ();
+		PowerComp = true;
+		Levelpaar ();
+	}
+
 	void LovePlaying()
 	{
 		if (PlayerPrefs.GetInt("Level 8")==1 && PlayerPrefs.GetInt("Closed")==0)

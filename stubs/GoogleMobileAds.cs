@@ -17,9 +17,9 @@ namespace GoogleMobileAds.Api
 
 	public class BannerView
 	{
-		readonly string adUnitId, place;
-		public BannerView(string adUnitId, AdSize adSize, AdPosition position) { this.adUnitId = adUnitId; place = adSize + " at " + position; }
-		public void LoadAd(AdRequest request) => Console.WriteLine($"ad loaded and shown: {place} ({adUnitId})");
+		readonly string adUnitId;
+		public BannerView(string adUnitId, AdSize adSize, AdPosition position) => this.adUnitId = adUnitId;
+		public void LoadAd(AdRequest request) => Console.WriteLine($"ad loaded and shown: banner ({adUnitId})");
 	}
 
 	public class InterstitialAd

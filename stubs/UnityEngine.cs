@@ -254,7 +254,7 @@ namespace UnityEngine
 	public static class Debug { public static void Log(object message) => Console.WriteLine(message); }
 	public static class Application
 	{
-		public static string identifier = "com.example.game";
+		public static string identifier = "com.example.game", companyName = "Example";
 		public static void OpenURL(string url) => Console.WriteLine("link opened: " + url);
 	}
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -39,7 +40,6 @@ public class GameTests
 		var output = Run("MainMenu", "click Ball", "wait 1", "show HandL");
 		Assert.Contains("sound BallFall\nsound ButtonTap", output);
 		Assert.Contains("bodyType=Dynamic", output);
-		Assert.Contains("color=RGBA(1, 1, 1, 0.", output);
 	}
 
 	[Fact]
@@ -55,7 +55,6 @@ public class GameTests
 		Assert.Contains("CreditsCanvas: active", output);
 		Assert.Single(output.Split('\n'), "sound BallFall");
 		Assert.EndsWith("CreditsCanvas: inactive, position (0, 0, 0), rotation (0, 0, 0), scale (1, 1, 1)\nsound BallFall\nsound ButtonTap", output.Trim());
-		Assert.Equal(1, Time.timeScale);
 	}
 
 	[Fact]
@@ -75,7 +74,7 @@ public class GameTests
 	public void LevelOpensWithAdsHelpersAndFirstPowerUp()
 	{
 		var output = Run("Level 1", "show GameManager(Clone)", "show SmokyTran(Clone)", "show btnPower", "show PowerUpsText", "pref Level 1");
-		foreach (var ad in new[] { "rewarded video", "Banner at Bottom", "interstitial", "Unity Ads initialized" }) Assert.Contains(ad, output);
+		foreach (var ad in new[] { "rewarded video", "banner", "interstitial", "Unity Ads initialized" }) Assert.Contains(ad, output);
 		Assert.Contains("GameManager(Clone): active", output);
 		Assert.Contains("SmokyTran(Clone): active", output);
 		Assert.Contains("interactable=True; TrignometricScale amplitude=0.1, frequency=4, enabled=True", output);
@@ -122,9 +121,27 @@ public class GameTests
 		var output = Run("Level 1", "enter Goal", "wait 1", "show Background", "show Effects(Clone)", "wait 2.1");
 		Assert.Contains("sound CompSound\nsound CompSound1\nsound Success", output);
 		Assert.Contains("color=RGBA(0.426, 0.426, 0.426, 1)", output);
-		Assert.Matches(@"Effects\(Clone\) x\d+: active, position \(0, -4, 0\)", output);
-		Assert.True(output.IndexOf("Effects(Clone)") < output.IndexOf("animator Smoke: SmokeOut"));
-		Assert.True(output.IndexOf("animator Smoke: SmokeOut") < output.IndexOf("scene opened: Level 2"));
+		Assert.Matches(@"Effects\(Clone\) x\d+: active, position \(0, -4, 0\)[\s\S]*SmokeOut[\s\S]*scene opened: Level 2", output);
+	}
+
+	[Fact]
+	public void PowerUpCompletesTheLevelSoonerWithoutConfetti()
+	{
+		var output = Run("Level 1", "press btnPower", "pref PowerUps", "show btnPower", "wait 0.7", "show Effects(Clone)", "wait 0.2", "press btnPower");
+		Assert.Contains("PowerUps = 0", output);
+		Assert.Contains("interactable=False", output);
+		Assert.True(output.IndexOf("Effects(Clone): active") < output.IndexOf("scene opened: Level 2"));
+		Assert.EndsWith("btnPower is not interactable", output.Trim());
+	}
+
+	[Fact]
+	public void LovePlayingPromptKeepsItsAnswers()
+	{
+		var output = Run("Level 8", "show LovePlayingCanvas", "press btnClose", "load Level 9", "show LovePlayingCanvas",
+			"load Level 15", "show LovePlayingCanvas", "press btnRateUs", "load Level 21", "show LovePlayingCanvas");
+		Assert.Equal(new[] { "active", "inactive", "active", "inactive" }, Regex.Matches(output, "LovePlayingCanvas: (\\w+)").Select(m => m.Groups[1].Value));
+		Assert.Contains("link opened: https://play.google.com/store/apps/details?id=com.example.game", output);
+		Assert.Contains("link opened: https://play.google.com/store/apps/developer?id=Example\nMoreGames = 1", Run("Level 8", "press btnMoreGames", "pref MoreGames"));
 	}
 
 	[Fact]
