@@ -145,9 +145,9 @@ namespace UnityEngine
 		{
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
-			if (SceneManager.pending is { allowSceneActivation: true } op)
+			if (SceneManager.pending.Find(o => o.allowSceneActivation) is { } op)
 			{
-				SceneManager.pending = null;
+				SceneManager.pending.Clear();
 				objects.Clear(); invokes.Clear(); coroutines.Clear();
 				SceneManager.active = new Scene { name = SceneManager.scenes[op.index], buildIndex = op.index };
 				Console.WriteLine("scene opened: " + SceneManager.active.name);
@@ -279,11 +279,15 @@ namespace UnityEngine.SceneManagement
 		public static string[] scenes = { };
 		public static Action<Scene> sceneLoaded;
 		internal static Scene active;
-		internal static AsyncOperation pending;
+		internal static readonly List<AsyncOperation> pending = new();
 		public static int sceneCountInBuildSettings => scenes.Length;
 		public static Scene GetActiveScene() => active;
 		public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(Array.IndexOf(scenes, sceneName));
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => pending = new AsyncOperation { index = sceneBuildIndex };
+		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
+		{
+			pending.Add(new AsyncOperation { index = sceneBuildIndex });
+			return pending[^1];
+		}
 		public static void LoadScene(string sceneName) => LoadSceneAsync(sceneName);
 	}
 }
