@@ -107,7 +107,7 @@ public static class Play
 	{
 		var menu = ball.AddComponent<MainMenuScript>();
 		menu.hand = hands;
-		typeof(MainMenuScript).GetField("BG", Engine.Fields)
+		typeof(MainMenuScript).GetField("BG", Engine.Members)
 			.SetValue(menu, new[] { new Sprite { name = "BG Blue" }, new Sprite { name = "BG Green" }, new Sprite { name = "BG Night" } });
 		menu.PlanePos = new Vector3(0, 3);
 		menu.CreditsCanvas = Make("CreditsCanvas", 0, 0);

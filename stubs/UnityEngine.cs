@@ -25,7 +25,7 @@ namespace UnityEngine
 			clone.transform.position = position;
 			foreach (var c in map.Values.OfType<Component>())
 				for (var t = c.GetType(); t != typeof(Object); t = t.BaseType)
-					foreach (var f in t.GetFields(Engine.Fields | BindingFlags.DeclaredOnly))
+					foreach (var f in t.GetFields(Engine.Members | BindingFlags.DeclaredOnly))
 						f.SetValue(c, f.GetValue(c) switch
 						{
 							Events.UnityEvent e => new Events.UnityEvent { calls = e.calls.ConvertAll(a => a.Target != null && map.TryGetValue(a.Target, out var to) ? a.Method.CreateDelegate<Action>(to) : a) },
@@ -106,7 +106,7 @@ namespace UnityEngine
 	public static class Engine
 	{
 		public const float FrameTime = 0.02f;
-		public const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+		public const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 		public class Call { public MonoBehaviour target; public string method; public float due, repeat; }
 		internal static readonly List<GameObject> objects = new();
 		internal static readonly List<Call> invokes = new();
@@ -129,7 +129,7 @@ namespace UnityEngine
 
 		internal static void Send(MonoBehaviour b, string methodName, object value = null)
 		{
-			var m = b.GetType().GetMethod(methodName, Fields);
+			var m = b.GetType().GetMethod(methodName, Members);
 			if (m != null) Run(() => m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { value }));
 		}
 
