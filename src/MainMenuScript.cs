@@ -101,7 +101,7 @@ public class MainMenuScript : MonoBehaviour
         GameObject.Find("btnCredits").transform.position = Vector3.Lerp(GameObject.Find("btnCredits").transform.position, new Vector3(2.06f, -3.80f, 0f), 0.08f);
         GameObject.Find("PowerPlane").transform.position = Vector3.MoveTowards(GameObject.Find("PowerPlane").transform.position, PlanePos, 0.15f);
 
-        GameObject.Find("CourtP").transform.eulerAngles = Vector3.Lerp(GameObject.Find("Court").transform.eulerAngles, new Vector3(0,0,5),0.05f);
+        GameObject.Find("CourtP").transform.eulerAngles = Vector3.Lerp(GameObject.Find("CourtP").transform.eulerAngles, new Vector3(0,0,5),0.05f);
         GameObject.Find("Title").transform.localScale = Vector3.Lerp(GameObject.Find("Title").transform.localScale, new Vector3(0.9f, 0.9f, 0.9f), 0.5f); 
     }
 

@@ -145,6 +145,12 @@ public class PlayerScript : MonoBehaviour {
 		this.interstitial.LoadAd(request);
 	}
 
+	void OnDestroy()
+	{
+		this.bannerView.Destroy();
+		this.interstitial.Destroy();
+	}
+
 	public void ShowAd()
 	{
 		Debug.Log ("showing ad");
@@ -163,7 +169,7 @@ public class PlayerScript : MonoBehaviour {
                         GameObject.FindGameObjectWithTag("Smoky").GetComponentInChildren<Animator>().SetTrigger("SmokeOut");
 
                         Debug.Log(SceneManager.GetActiveScene().name + " Displayed");
-                        async.allowSceneActivation = true;
+                        if (async != null) async.allowSceneActivation = true;
                     break;
 
                     case 1:
@@ -171,7 +177,7 @@ public class PlayerScript : MonoBehaviour {
                         GameObject.FindGameObjectWithTag("Smoky").GetComponentInChildren<Animator>().SetTrigger("SmokeOut");
 
                         Debug.Log(SceneManager.GetActiveScene().name + " Displayed");
-                        async.allowSceneActivation = true;
+                        if (async != null) async.allowSceneActivation = true;
                     break;
 
                     case 2:
@@ -179,7 +185,7 @@ public class PlayerScript : MonoBehaviour {
                         GameObject.FindGameObjectWithTag("Smoky").GetComponentInChildren<Animator>().SetTrigger("SmokeOut");
 
                         Debug.Log(SceneManager.GetActiveScene().name + " Displayed");
-                        async.allowSceneActivation = true;
+                        if (async != null) async.allowSceneActivation = true;
                     break;
 
                     case 3:
@@ -188,7 +194,7 @@ public class PlayerScript : MonoBehaviour {
                         GameObject.FindGameObjectWithTag("Smoky").GetComponentInChildren<Animator>().SetTrigger("SmokeOut");
 
                         Debug.Log(SceneManager.GetActiveScene().name + " Displayed");
-                        async.allowSceneActivation = true;
+                        if (async != null) async.allowSceneActivation = true;
                     break;
                 }
 
@@ -199,7 +205,7 @@ public class PlayerScript : MonoBehaviour {
                 GameObject.FindGameObjectWithTag("Smoky").GetComponentInChildren<Animator>().SetTrigger("SmokeOut");
 
                 Debug.Log(SceneManager.GetActiveScene().name + " Displayed");
-                async.allowSceneActivation = true;
+                if (async != null) async.allowSceneActivation = true;
             }			
 	}
 
@@ -273,7 +279,7 @@ public class PlayerScript : MonoBehaviour {
         GameObject.FindGameObjectWithTag("Smoky").GetComponentInChildren<Animator>().SetTrigger("SmokeOut");
 
         Debug.Log(SceneManager.GetActiveScene().name + " Displayed");
-        async.allowSceneActivation = true;
+        if (async != null) async.allowSceneActivation = true;
     }
 
 	private void Interstitial_OnAdClosed(object sender, EventArgs e)
@@ -283,7 +289,7 @@ public class PlayerScript : MonoBehaviour {
 		GameObject.FindGameObjectWithTag("Smoky").GetComponentInChildren<Animator>().SetTrigger("SmokeOut");
 
 		Debug.Log(SceneManager.GetActiveScene().name + " Displayed");
-		async.allowSceneActivation = true;
+		if (async != null) async.allowSceneActivation = true;
 	}
 
     public void HandleOnAdFailedToLoad(object sender, EventArgs e) {
@@ -292,7 +298,7 @@ public class PlayerScript : MonoBehaviour {
         GameObject.FindGameObjectWithTag("Smoky").GetComponentInChildren<Animator>().SetTrigger("SmokeOut");
 
         Debug.Log(SceneManager.GetActiveScene().name + " Displayed");
-        async.allowSceneActivation = true;
+        if (async != null) async.allowSceneActivation = true;
     }
 
 	void OnTriggerEnter2D(Collider2D col) 

@@ -20,6 +20,7 @@ namespace GoogleMobileAds.Api
 		readonly string adUnitId;
 		public BannerView(string adUnitId, AdSize adSize, AdPosition position) => this.adUnitId = adUnitId;
 		public void LoadAd(AdRequest request) => Console.WriteLine($"ad loaded and shown: banner ({adUnitId})");
+		public void Destroy() => Console.WriteLine("ad destroyed: banner");
 	}
 
 	public class InterstitialAd
@@ -29,6 +30,7 @@ namespace GoogleMobileAds.Api
 		public InterstitialAd(string adUnitId) => this.adUnitId = adUnitId;
 		public void LoadAd(AdRequest request) { loaded = true; Console.WriteLine($"ad loaded: interstitial ({adUnitId})"); }
 		public bool IsLoaded() => loaded;
+		public void Destroy() => Console.WriteLine("ad destroyed: interstitial");
 		public void Show() { if (loaded) Console.WriteLine("ad shown: AdMob interstitial"); loaded = false; }
 	}
 

@@ -148,6 +148,7 @@ namespace UnityEngine
 			if (SceneManager.pending.Find(o => o.allowSceneActivation) is { } op)
 			{
 				SceneManager.pending.Clear();
+				foreach (var b in Behaviours(true)) Send(b, "OnDestroy");
 				objects.Clear(); invokes.Clear(); coroutines.Clear();
 				SceneManager.active = new Scene { name = SceneManager.scenes[op.index], buildIndex = op.index };
 				Console.WriteLine("scene opened: " + SceneManager.active.name);

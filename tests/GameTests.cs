@@ -121,7 +121,7 @@ public class GameTests
 		var output = Run("Level 1", "enter Goal", "wait 1", "show Background", "show Effects(Clone)", "wait 2.1");
 		Assert.Contains("sound CompSound\nsound CompSound1\nsound Success", output);
 		Assert.Contains("color=RGBA(0.426, 0.426, 0.426, 1)", output);
-		Assert.Matches(@"Effects\(Clone\) x\d+: active, position \(0, -4, 0\)[\s\S]*SmokeOut[\s\S]*scene opened: Level 2", output);
+		Assert.Matches(@"Effects\(Clone\) x\d+: active, position \(0, -4, 0\)[\s\S]*SmokeOut[\s\S]*ad destroyed: banner[\s\S]*scene opened: Level 2", output);
 	}
 
 	[Fact]
@@ -149,7 +149,7 @@ public class GameTests
 	{
 		var output = Run("Level 60", "enter Goal", "wait 3.1", "click Ball");
 		Assert.Contains("Load the Next Scene in Build Settings", output);
-		Assert.Contains("NullReferenceException", output);
+		Assert.DoesNotContain("NullReferenceException", output);
 		Assert.EndsWith("sound BallFall", output.Trim());
 	}
 }
